@@ -253,7 +253,7 @@ namespace Mongoose.WinStudio.Util
     {
       // The string must be an exact WSActions member name or its numeric value; any other text
       // makes Enum.Parse throw before any handler runs, and a null string throws too.
-      WSActions action = (WSActions)WSActions.Parse(typeof(WSActions), wsActionHashCode);
+      WSActions action = (WSActions)Enum.Parse(typeof(WSActions), wsActionHashCode);
       if (OnToolAction != null)
         OnToolAction(sender, action);
     }
