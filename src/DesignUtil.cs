@@ -82,7 +82,7 @@ namespace Mongoose.WinStudio.Util
     public delegate void FormDefinitionChangedEventHandler(object sender);
     public delegate void UserSettingsChangedEventHandler();
     public delegate void TabOrderModeChangedEventHandler(bool enter, bool isTabOrderAt);
-    public delegate void ThemeChangedEventHandler(Theme them);
+    public delegate void ThemeChangedEventHandler(Theme theme);
     public delegate void MRUListChangedEventHandler();
     public delegate void PaintMdiChildEventHandler();
     public delegate void CheckScriptModifiedHandler();
