@@ -145,10 +145,10 @@ namespace Mongoose.WinStudio.Util
         OnFormDefinitionChanged(sender);
     }
 
-    public void PerformLaunchEditorFromNotifyContent(object sender)
+    public void PerformLaunchEditorFromNotifyContent(object objectToShow)
     {
       if (OnLaunchEditorFromNotifyContent != null)
-        OnLaunchEditorFromNotifyContent(sender); 
+        OnLaunchEditorFromNotifyContent(objectToShow); 
     }
 
     public void PerformKeyStroke(object sender, Message msg, Keys keyData)
